@@ -1,0 +1,14 @@
+using UnityEngine;
+using DG.Tweening.Core;
+using DG.Tweening.Core.Enums;
+
+namespace DG.Tweening
+{
+    public static class DOTweenAnimationExtensions
+    {
+        public static bool IsSameOrSubclassOf<T>(this Component t)
+        {
+            return t is T;
+        }
+    }
+}

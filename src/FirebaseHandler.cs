@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Firebase.Analytics;
+using Firebase.Messaging;
+using Firebase.RemoteConfig;
+using UnityEngine;
+
+public class FirebaseHandler : MonoBehaviour
+{
+    public static FirebaseHandler Instance;
+
+    private void Awake()
+    {
+        DontDestroyOnLoad(base.gameObject);
+        Instance = this;
+    }
+    public void Start()
+    {
+        Dictionary<string, object> pushnots = new Dictionary<string, object>();
+        pushnots.Add("installedwithlink", 0);
+        FirebaseRemoteConfig.SetDefaults(pushnots);
+        // The fetch result is handled in FetchComplete; the defaults set above apply until a fetch
+        // has been activated.
+        Task fetchTask = FirebaseRemoteConfig.FetchAsync();
+        // ContinueWith carries no scheduler, so FetchComplete may run off the Unity main thread;
+        // calls into Unity objects from it are not guarded here.
+        fetchTask.ContinueWith(FetchComplete);
+    }
+    private void LateStart()
+    {
+        ConfigValue getValuee = FirebaseRemoteConfig.GetValue("installedwithlink");
+    }
+
+    void FetchComplete(Task fetchTask)
+    {
+        if (fetchTask.IsCanceled)
+        {
+            Debug.LogError("Remote Config: Fetch canceled.");
+        }
+        else if (fetchTask.IsFaulted)
+        {
+            Debug.LogError("Remote Config: Fetch encountered an error.");
+        }
+        else if (fetchTask.IsCompleted)
+        {
+        }
+
+        // Fetch status is read from Info even after a cancel or fault, so the switch below still
+        // runs for those cases.
+        var info = FirebaseRemoteConfig.Info;
+        switch (info.LastFetchStatus)
+        {
+            case LastFetchStatus.Success:
+                // Fetched values take effect only after activation; GetValue in LateStart reads
+                // them only on this success path.
+                FirebaseRemoteConfig.ActivateFetched();
+                LateStart();
+                break;
+            case LastFetchStatus.Failure:
+                switch (info.LastFetchFailureReason)
+                {
+                    case FetchFailureReason.Error:
+                        Debug.Log("Remote Config: Fetch failed for unknown reason");
+                        break;
+                    case FetchFailureReason.Throttled:
+                        Debug.Log("Remote Config: Fetch throttled until " + info.ThrottledEndTime);
+                        break;
+                }
+                break;
+            case LastFetchStatus.Pending:
+                Debug.Log("Remote Config: Latest Fetch call still pending.");
+                break;
+        }
+    }
+    public void OnTokenReceived(object sender, TokenReceivedEventArgs token)
+    {
+        Debug.Log("WWWReceived Registration Token: " + token.Token);
+    }
+
+    public void OnMessageReceived(object sender, MessageReceivedEventArgs e)
+    {
+        string str1 = string.Empty;
+        string str2 = string.Empty;
+
+        // The event is logged before the loop fills str1 and str2, so its parameter is always just
+        // the single space from joining two empty strings.
+        FirebaseAnalytics.LogEvent("notification_gifts", new Parameter("key_value", str1 + " " + str2));
+
+        // Only the last key and value stay in str1 and str2 after the loop; every pair is logged
+        // to the console.
+        foreach (KeyValuePair<string, string> data in e.Message.Data)
+        {
+            Debug.Log("Data: " + data.Key + data.Value);
+            str1 = data.Key.ToString();
+            str2 = data.Value.ToString();
+
+            switch (str1)
+            {
+                case "pushnot_freegold":
+                    break;
+
+                default:
+                    break;
+
+            }
+
+        }
+    }
+}
