@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TCS_CoinsPooling : MonoBehaviour {
+    static TCS_CoinsPooling _Instance;
+
+    public Transform playerVehicle;
+
+    public static TCS_CoinsPooling Instance{
+        get{
+            if(_Instance == null)
+                _Instance = FindObjectOfType<TCS_CoinsPooling>();
+            return _Instance;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TCS_RoadPooling : MonoBehaviour {
+    static TCS_RoadPooling _Instance;
+
+    public Transform reference;
+
+    public static TCS_RoadPooling Instance{
+        get{
+            if(_Instance == null)
+                _Instance = FindObjectOfType<TCS_RoadPooling>();
+            return _Instance;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TCS_TrafficPooling : MonoBehaviour {
+    static TCS_TrafficPooling _Instance;
+
+    public Transform playerVehicle;
+
+    public static TCS_TrafficPooling Instance{
+        get{
+            if(_Instance == null)
+                _Instance = FindObjectOfType<TCS_TrafficPooling>();
+            return _Instance;
+        }
+    }
+}
