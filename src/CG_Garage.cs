@@ -200,15 +200,15 @@ public class CG_Garage : MonoBehaviour
                 // passed.
                 if (CG_MainMenu.Instance.MENU_Weapons.activeSelf)
                 {
-                    Firebase.Analytics.FirebaseAnalytics.LogEvent("Shop", new Firebase.Analytics.Parameter("Garage", "Bought weapon " + SelectedVehicle));
+                    Firebase.Analytics.FirebaseAnalytics.LogEvent("Shop", new Firebase.Analytics.Parameter("Garage", "Bought weapon " + ID));
                 }
                 if (CG_MainMenu.Instance.MENU_Boosts.activeSelf)
                 {
-                    Firebase.Analytics.FirebaseAnalytics.LogEvent("Shop", new Firebase.Analytics.Parameter("Garage", "Bought boost " + SelectedVehicle));
+                    Firebase.Analytics.FirebaseAnalytics.LogEvent("Shop", new Firebase.Analytics.Parameter("Garage", "Bought boost " + ID));
                 }
                 if (CG_MainMenu.Instance.MENU_Characters.activeSelf)
                 {
-                    Firebase.Analytics.FirebaseAnalytics.LogEvent("Shop", new Firebase.Analytics.Parameter("Garage", "Bought character " + SelectedVehicle));
+                    Firebase.Analytics.FirebaseAnalytics.LogEvent("Shop", new Firebase.Analytics.Parameter("Garage", "Bought character " + ID));
                 }
             }
             else

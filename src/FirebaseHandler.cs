@@ -19,6 +19,8 @@ public class FirebaseHandler : MonoBehaviour
         Dictionary<string, object> pushnots = new Dictionary<string, object>();
         pushnots.Add("installedwithlink", 0);
         FirebaseRemoteConfig.SetDefaults(pushnots);
+        FirebaseMessaging.TokenReceived += OnTokenReceived;
+        FirebaseMessaging.MessageReceived += OnMessageReceived;
         // The fetch result is handled in FetchComplete; the defaults set above apply until a fetch
         // has been activated.
         Task fetchTask = FirebaseRemoteConfig.FetchAsync();
@@ -82,10 +84,6 @@ public class FirebaseHandler : MonoBehaviour
         string str1 = string.Empty;
         string str2 = string.Empty;
 
-        // The event is logged before the loop fills str1 and str2, so its parameter is always just
-        // the single space from joining two empty strings.
-        FirebaseAnalytics.LogEvent("notification_gifts", new Parameter("key_value", str1 + " " + str2));
-
         // Only the last key and value stay in str1 and str2 after the loop; every pair is logged
         // to the console.
         foreach (KeyValuePair<string, string> data in e.Message.Data)
@@ -105,5 +103,8 @@ public class FirebaseHandler : MonoBehaviour
             }
 
         }
+
+        // Logged after the loop, with the last key and value.
+        FirebaseAnalytics.LogEvent("notification_gifts", new Parameter("key_value", str1 + " " + str2));
     }
 }

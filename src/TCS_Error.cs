@@ -32,6 +32,7 @@ public class TCS_Error : MonoBehaviour {
     public void ShowError(string info, ErrorType type){
         content.SetActive(true);
         infoText.text = info;
+        StartCoroutine(Close());
     }
 
     IEnumerator Close(){
