@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class TCS_AIHealth : MonoBehaviour {
     public float health = 100f;
-    public float damagePerHit = 50f;
+    public float damagePerHit = 25f;
 
     void OnCollisionEnter(Collision collision){
         if(!collision.gameObject.GetComponent<TCS_PlayerHandler>() || health <= 0f)

@@ -9,7 +9,7 @@ public class TCS_PlayerHandler : MonoBehaviour {
     public float StartingHealth = 100f;
     public float PlayerHealth;
     // Health lost to each hit by an AI car.
-    public float damagePerHit = 20f;
+    public float damagePerHit = 10f;
     public Slider healthBar;
 
     // 100 is full; a run uses energyPerSecond of it.
