@@ -112,7 +112,7 @@ public static partial class Scenes
         Customizable[] items = new Customizable[names.Length];
         for (int i = 0; i < names.Length; i++)
         {
-            GameObject item = MakeUI(names[i], panel);
+            GameObject item = MakeUI(names[i] + "Item", panel);
             items[i] = new Customizable { Name = names[i], price = 750 * i, SelectedOrUnlock = Label("State", item), PriceText = Label("Price", item) };
         }
         return items;
