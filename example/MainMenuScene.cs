@@ -14,7 +14,7 @@ public static partial class Scenes
         ads.AddComponent<VideoAdHandler>();
         PlayerVehicles();
 
-        Label("GoldText", null, "0").tag = "GoldTextField";
+        Label("GoldText", null, "0").gameObject.tag = "GoldTextField";
 
         UIParticleHandler particles = MakeUI("UIParticles").AddComponent<UIParticleHandler>();
         particles.Coin = Art<Sprite>("coin");

@@ -15,7 +15,6 @@ namespace Firebase.RemoteConfig
 
     public enum FetchFailureReason
     {
-        Invalid,
         Throttled,
         Error
     }

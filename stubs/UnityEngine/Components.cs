@@ -51,10 +51,7 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
+        Acceleration
     }
 
     /// <summary>No physics: velocities change only when something sets them.</summary>
@@ -91,11 +88,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
             Console.WriteLine("particles: " + name + " at " + transform.position);
         }
     }

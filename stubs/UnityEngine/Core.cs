@@ -136,6 +136,5 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
     }
 }

@@ -43,11 +43,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
@@ -84,17 +79,11 @@ namespace UnityEngine
 
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
-        public string tag { get => owner.tag; set => owner.tag = value; }
         public override string name { get => owner.name; set => owner.name = value; }
 
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return owner.GetComponentsInChildren<T>();
         }
 
         public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
