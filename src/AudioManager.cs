@@ -125,7 +125,7 @@ public class AudioManager : MonoBehaviour
 
     public void WaterSplashLoop(bool Play)
     {
-        if (Play)
+        if (Play && !Muted)
         {
             Audio_WaterSplashLoop.volume = 0.15f;
         }

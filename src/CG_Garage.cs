@@ -25,7 +25,10 @@ public class CG_Garage : MonoBehaviour
     void Awake()
     {
         if (Instance != null)
+        {
             Destroy(this);
+            return;
+        }
 
         Instance = this;
 

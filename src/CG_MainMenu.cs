@@ -21,7 +21,10 @@ public class CG_MainMenu : MonoBehaviour
     void Awake()
     {
         if (Instance != null)
+        {
             Destroy(this);
+            return;
+        }
 
         Instance = this;
     }
@@ -174,6 +177,7 @@ public class CG_MainMenu : MonoBehaviour
 
     public void ShowMENU_Settings()
     {
+        NewestMenu = MENU_Settings;
         CloseAllMenus(false);
         MENU_Settings.SetActive(true);
     }

@@ -33,6 +33,7 @@ public class MoveToScene : MonoBehaviour
         if(Instance != null)
         {
             Destroy(this);
+            return;
         }
 
         Instance = this;
@@ -83,7 +84,7 @@ public class MoveToScene : MonoBehaviour
         {
             loadingProgbar.value = sceneAO.progress;
             
-            if(sceneAO.progress >= LOAD_READY_PERCENTAGE)
+            if(sceneAO.progress >= LOAD_READY_PERCENTAGE && !sceneAO.allowSceneActivation)
             {
                 loadingProgbar.value = 1;
                 loadingText.text = "READY!!";

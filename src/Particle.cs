@@ -62,7 +62,7 @@ public class Particle : MonoBehaviour
             {
                 SpeedFloat = Speed / 20;
             }
-            Tr.Translate(Tr.up * (SpeedFloat * 100) * Time.deltaTime);
+            Tr.Translate(Vector3.up * (SpeedFloat * 100) * Time.deltaTime);
             if (Target == null)
             {
                 // Without a target, the downward pull grows by 25 per second each frame, so the

@@ -115,7 +115,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
             TCS_TrafficPooling.Instance.playerVehicle = _player.transform;
             TCS_CoinsPooling.Instance.playerVehicle = _player.transform;
             // Gives the car an initial push so highway runs start already moving.
-            _player.GetComponent<Rigidbody>().AddRelativeForce(_player.transform.forward * 100f, ForceMode.Acceleration);
+            _player.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 100f, ForceMode.Acceleration);
             _player.GetComponent<RCC_CarControllerV3>().highspeedsteerAngle = 15f;
 
             vehicleCamera.SetPlayerCar(_player.gameObject);
@@ -161,7 +161,8 @@ public class TCS_GameplayHandler : MonoBehaviour {
         // before the panel is filled.
         yield return null;
         ScreenFader Sf = FindObjectOfType<ScreenFader>();
-        Sf.ShowAdvertisement();
+        if (showAd)
+            Sf.ShowAdvertisement();
 
         // The rating prompt shows on every third game over. For example, a count going from 2 to 3
         // shows it and resets the count to 0.

@@ -139,6 +139,7 @@ public class ArenaTests : GameTest
         Run("click ArenaHandler CallGameOver", "wait 0.1");
         Assert.Null(Find("MENU_Revive"));
         Assert.Equal("Game Over", Label("Title"));
+        Assert.Contains("ads: interstitial shown", Output);
     }
 
     [Fact]
@@ -150,7 +151,7 @@ public class ArenaTests : GameTest
         Run("resume", "wait 0.1");
         Assert.Equal("Game Over", Label("Title"));
         Assert.Equal(Player.totalCoins.ToString(), Label("Score"));
-        Assert.Contains("ads: interstitial shown", Output);
+        Assert.DoesNotContain("ads: interstitial", Output);
         Assert.Contains("analytics: Gameplay Levels=Level failed 0", Output);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(AudioListener.pause);

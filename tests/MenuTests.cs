@@ -24,6 +24,10 @@ public class MenuTests : GameTest
         Assert.NotNull(Find("MENU_Garage"));
         Run("click MainMenu HideMENU_IapShop");
         Assert.Null(Find("MENU_IapShop"));
+
+        Run("click MainMenu ShowMENU_MainMenu", "wait 1.1", "click MainMenu ShowMENU_Settings", "wait 1.1");
+        Assert.Null(Find("MENU_MainMenu"));
+        Assert.NotNull(Find("MENU_Settings"));
     }
 
     [Fact]
@@ -60,6 +64,8 @@ public class MenuTests : GameTest
         Assert.Equal(1, Output.Split("audio: coins").Length - 1);
         Assert.DoesNotContain("audio: click", Output);
         Assert.Equal(0f, AudioManager.Instance.Audio_Music.volume);
+        Run("click AudioManager WaterSplashLoop true");
+        Assert.Equal(0f, AudioManager.Instance.Audio_WaterSplashLoop.volume);
     }
 
     [Fact]
