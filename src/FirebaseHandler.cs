@@ -30,7 +30,7 @@ public class FirebaseHandler : MonoBehaviour
     }
     private void LateStart()
     {
-        ConfigValue getValuee = FirebaseRemoteConfig.GetValue("installedwithlink");
+        ConfigValue installedWithLink = FirebaseRemoteConfig.GetValue("installedwithlink");
     }
 
     void FetchComplete(Task fetchTask)
@@ -81,18 +81,18 @@ public class FirebaseHandler : MonoBehaviour
 
     public void OnMessageReceived(object sender, MessageReceivedEventArgs e)
     {
-        string str1 = string.Empty;
-        string str2 = string.Empty;
+        string key = string.Empty;
+        string value = string.Empty;
 
-        // Only the last key and value stay in str1 and str2 after the loop; every pair is logged
+        // Only the last pair stays in key and value after the loop; every pair is logged
         // to the console.
         foreach (KeyValuePair<string, string> data in e.Message.Data)
         {
             Debug.Log("Data: " + data.Key + data.Value);
-            str1 = data.Key.ToString();
-            str2 = data.Value.ToString();
+            key = data.Key.ToString();
+            value = data.Value.ToString();
 
-            switch (str1)
+            switch (key)
             {
                 case "pushnot_freegold":
                     break;
@@ -105,6 +105,6 @@ public class FirebaseHandler : MonoBehaviour
         }
 
         // Logged after the loop, with the last key and value.
-        FirebaseAnalytics.LogEvent("notification_gifts", new Parameter("key_value", str1 + " " + str2));
+        FirebaseAnalytics.LogEvent("notification_gifts", new Parameter("key_value", key + " " + value));
     }
 }

@@ -68,10 +68,10 @@ public class MoveToScene : MonoBehaviour
 
         SceneID = ID;
 
-        StartCoroutine(go());
+        StartCoroutine(LoadScene_IE());
     }
 
-    IEnumerator go()
+    IEnumerator LoadScene_IE()
     {
         loadingText.text = "LOADING...";
 

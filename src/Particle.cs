@@ -12,15 +12,15 @@ public class Particle : MonoBehaviour
     private float GravityFloat;
     public float Speed = 2;
     private float SpeedFloat;
-    private bool FirstSdone;
+    private bool FirstSetupDone;
     private void Awake() {
         FirstSetup();
     }
     private void FirstSetup()
     {
-        if (!FirstSdone)
+        if (!FirstSetupDone)
         {
-            FirstSdone = true;
+            FirstSetupDone = true;
             img = GetComponent<Image>();
             SpeedFloat = Speed;
         }

@@ -33,14 +33,14 @@ public class PingPongMovement : MonoBehaviour
     private void Update()
     {
         // PingPong runs from 0 to 1 and back; with Speed 1 a full round trip takes two seconds.
-        float num = Mathf.PingPong(Time.time * this.Speed, 1f);
+        float progress = Mathf.PingPong(Time.time * this.Speed, 1f);
         if (this.UseLocal)
         {
-            base.transform.localPosition = Vector3.Lerp(this.StartPosition, this.StartPosition + this.TargetPosition, num);
+            base.transform.localPosition = Vector3.Lerp(this.StartPosition, this.StartPosition + this.TargetPosition, progress);
         }
         else
         {
-            base.transform.position = Vector3.Lerp(this.StartPosition, this.StartPosition + this.TargetPosition, num);
+            base.transform.position = Vector3.Lerp(this.StartPosition, this.StartPosition + this.TargetPosition, progress);
         }
     }
     

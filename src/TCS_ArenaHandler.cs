@@ -164,16 +164,16 @@ public class TCS_ArenaHandler : MonoBehaviour
         }
     }
 
-    int CurrentSpawkPS = 0;
+    int CurrentSparkPS = 0;
     public void SpawnSparkPS(Vector3 POS)
     {
-        SparkPS[CurrentSpawkPS].transform.position = new Vector3(POS.x, SparkPS[CurrentSpawkPS].transform.position.y, POS.z);
-        SparkPS[CurrentSpawkPS].Play();
-        CurrentSpawkPS += 1;
+        SparkPS[CurrentSparkPS].transform.position = new Vector3(POS.x, SparkPS[CurrentSparkPS].transform.position.y, POS.z);
+        SparkPS[CurrentSparkPS].Play();
+        CurrentSparkPS += 1;
 
-        if (CurrentSpawkPS >= SparkPS.Length)
+        if (CurrentSparkPS >= SparkPS.Length)
         {
-            CurrentSpawkPS = 0;
+            CurrentSparkPS = 0;
         }
     }
 

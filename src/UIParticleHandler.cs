@@ -15,7 +15,7 @@ public class UIParticleHandler : MonoBehaviour
         for (int i = 0; i < Amount; i++) // Amount is the number of particles of the selected icon
         {
             // Integer division: with Amount 7, 360 / 7 gives 51, not 51.43.
-            float num = 360 / Amount;
+            float angleStep = 360 / Amount;
             // This compares the loop index, not the pool slot, so at most Particles.Length
             // particles are shown per call.
             if (i < this.Particles.Length)
@@ -45,7 +45,7 @@ public class UIParticleHandler : MonoBehaviour
                 }
                 // Particles fan out by slot index plus up to ten degrees of jitter; Rotate adds to
                 // the existing rotation, which Disable resets to zero.
-                this.Particles[this.CurrentParticle].Tr.Rotate(0, 0, num * (this.CurrentParticle + 1) + UnityEngine.Random.Range(-10, 10));
+                this.Particles[this.CurrentParticle].Tr.Rotate(0, 0, angleStep * (this.CurrentParticle + 1) + UnityEngine.Random.Range(-10, 10));
                 this.Particles[this.CurrentParticle].gameObject.SetActive(true);
                 CurrentParticle++;
             }
