@@ -188,7 +188,7 @@ public class TCS_ArenaHandler : MonoBehaviour
 
         for (int i = 0; i < Levels[TCS_GameplayHandler.Instance.CurrentLevel].AiCars.Length; i++)
         {
-            var ai = (GameObject)Instantiate(Levels[TCS_GameplayHandler.Instance.CurrentLevel].AiCars[i], aiSpawnPositions[i].transform.position, aiSpawnPositions[i].transform.rotation);
+            var ai = Instantiate(Levels[TCS_GameplayHandler.Instance.CurrentLevel].AiCars[i], aiSpawnPositions[i].transform.position, aiSpawnPositions[i].transform.rotation);
             // Cars stay frozen until CountDown or SkipIntro hands them control.
             ai.GetComponent<RCC_CarControllerV3>().canControl = false;
             allAiCars.Add(ai.gameObject);

@@ -92,7 +92,7 @@ public class TCS_GameplayHandler : MonoBehaviour {
 	}
 
 	void SpawnPlayer(int carIndex){
-        GameObject _player = (GameObject)Instantiate(TCS_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
+        GameObject _player = Instantiate(TCS_PlayerVehicles.Instance.vehicles[carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
         _player.SendMessage("EnableController", SendMessageOptions.DontRequireReceiver);
 
         if(_dayType == DayType.night){

@@ -11,7 +11,6 @@ public class UIParticleHandler : MonoBehaviour
 
     public void ShowParticles(UIParticleHandler.sprites spr, int Amount, Vector2 Pos, Transform Target)
     {
-        // Amount is the number of particles of the selected icon
         for (int i = 0; i < Amount; i++) // Amount is the number of particles of the selected icon
         {
             // Integer division: with Amount 7, 360 / 7 gives 51, not 51.43.
